@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using System.IO;
+
+namespace SymeVik.UIControls
+{
+    /// <summary>
+    /// Shared undo and redo history of board snapshots; undo grows at the end, redo at the front.
+    /// </summary>
+    static class SavedMovesList
+    {
+        public static List<MemoryStream> UndoMoveslist = new ();
+        public static List<MemoryStream> RedoMoveslist = new();
+        private static SkipInfo _skipinfo= SkipInfo.None;
+        private static MemoryStream CurCountersPos;
+        static private int _maxhistory=5;
+        static private bool _canundo;
+        static private bool _canredo;
+        static private bool _addredofromboard = true;
+
+
+
+
+
+        public static bool CanUndo
+        {
+            get
+            { 
+                // One entry must remain because the last undo entry is the board as it stands now.
+                return UndoMoveslist.Count>1; 
+            }
+        }
+
+        public static bool CanRedo
+        {
+            get
+            {
+                return RedoMoveslist.Count>1;
+            }
+        }
+
+        public static int MaxHistory
+        {
+            set
+            {
+                _maxhistory = value;
+                // Changing the limit wipes both histories.
+                UndoMoveslist.Clear();
+                RedoMoveslist.Clear();
+                _addredofromboard = true;
+                _canredo = false; 
+                _canundo = false;
+            }
+            get
+            {
+                return _maxhistory;
+            }
+        }
+
+        public static MemoryStream GetUndo()
+        {
+            
+                // get last element
+            MemoryStream ms;
+
+            if (CanUndo)
+            {
+                _addredofromboard = false;
+                // Right after a new move, the top undo entry is the current board, so it is moved
+                // to redo first so the caller gets the position before it.
+                if (_skipinfo == SkipInfo.Undo)
+                {
+                    ms = UndoMoveslist[UndoMoveslist.Count - 1];
+                    UndoMoveslist.RemoveAt(UndoMoveslist.Count - 1);
+                    RedoMoveslist.Insert(0, ms);
+
+                    _skipinfo = SkipInfo.Redo;
+                }
+                // The popped snapshot is returned and also kept at the front of redo so a redo can
+                // give it back.
+                ms = UndoMoveslist[UndoMoveslist.Count - 1];
+                UndoMoveslist.RemoveAt(UndoMoveslist.Count - 1);
+
+                if (UndoMoveslist.Count == 0) _canundo = false;
+                RedoMoveslist.Insert(0, ms);
+
+                _canredo = true;
+                return ms;
+            }
+            else
+                return new MemoryStream();
+
+        }
+        public static MemoryStream GetRedo()
+        {
+            MemoryStream ms;
+            // This mirrors the skip in GetUndo so that repeated redo and undo steps line up.
+            if (_skipinfo == SkipInfo.Redo)
+            {
+                
+                // Throws when the redo list is empty; callers are expected to check CanRedo first.
+                ms = RedoMoveslist[0];
+                RedoMoveslist.RemoveAt(0);
+                UndoMoveslist.Add(ms);
+
+                _skipinfo = SkipInfo.Undo;
+
+            }
+            ms = RedoMoveslist[0];
+            RedoMoveslist.RemoveAt(0);
+            if (RedoMoveslist.Count == 0) _canredo = false;
+
+            UndoMoveslist.Add(ms);
+            _canundo = true;
+            return ms;
+
+        }
+
+        public static void AddUndo(MemoryStream ms)
+        {
+
+            _skipinfo = SkipInfo.Undo;
+            // A pending redo head goes back onto undo before the new move is added, so the undo
+            // history keeps the position that was undone to.
+            if (RedoMoveslist.Count > 0)
+            {
+                MemoryStream m = RedoMoveslist[0];
+                RedoMoveslist.RemoveAt(0);
+                UndoMoveslist.Add(m);
+            }
+            UndoMoveslist.Add(ms);
+
+
+            // A new move drops every remaining redo branch.
+            RedoMoveslist.Clear();
+            _addredofromboard = true;
+
+
+            _canundo = true;
+            _canredo = false;
+        }
+        public static void AddUndufromboard(MemoryStream ms)
+        {
+        }
+
+
+    }
+
+
+
+
+}
