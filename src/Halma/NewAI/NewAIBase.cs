@@ -33,12 +33,12 @@ namespace Halma.NewAI
         public int[,] field;
         public List<Point> LightCounters
         {
-            get { return GetWhitePoses(field); }
+            get { return GetWhitePoses(this.field); }
             private set { }
         }
         public List<Point> DarkCounters
         {
-            get { return GetBlackPoses(field); }
+            get { return GetBlackPoses(this.field); }
             private set { }
         }
                 

@@ -1,8 +1,6 @@
-using CALVOBEX.Monogame.Adaptive.Service.Abstract;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PhantomEngine2D.BaseObjects;
-using UIControls.Buttons;
 
 namespace SymeVik.UIControls
 {

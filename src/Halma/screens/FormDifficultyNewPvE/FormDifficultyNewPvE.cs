@@ -1,4 +1,3 @@
-using Android.Graphics;
 using Halma.screens.FormGameNewAI;
 using halmavs2015;
 using Microsoft.Xna.Framework;
