@@ -25,8 +25,9 @@ namespace SymeVik.UIControls
         {
             get
             { 
-                // One entry must remain because the last undo entry is the board as it stands now.
-                return UndoMoveslist.Count>1; 
+                // After a new move or a Redo the last undo entry is the board as it stands now, so
+                // one more must remain; after an Undo the board is the redo head instead.
+                return _skipinfo == SkipInfo.Redo ? UndoMoveslist.Count > 0 : UndoMoveslist.Count > 1; 
             }
         }
 
@@ -34,7 +35,8 @@ namespace SymeVik.UIControls
         {
             get
             {
-                return RedoMoveslist.Count>1;
+                // The redo head is the board as it stands only after an Undo.
+                return _skipinfo == SkipInfo.Redo ? RedoMoveslist.Count > 1 : RedoMoveslist.Count > 0;
             }
         }
 
@@ -118,15 +120,16 @@ namespace SymeVik.UIControls
         public static void AddUndo(MemoryStream ms)
         {
 
-            _skipinfo = SkipInfo.Undo;
-            // A pending redo head goes back onto undo before the new move is added, so the undo
-            // history keeps the position that was undone to.
-            if (RedoMoveslist.Count > 0)
+            // After an Undo the redo head is the position the new move was made from, so it goes
+            // back onto undo before the new move is added; after a Redo it lies ahead and is
+            // dropped with the rest.
+            if (_skipinfo == SkipInfo.Redo && RedoMoveslist.Count > 0)
             {
                 MemoryStream m = RedoMoveslist[0];
                 RedoMoveslist.RemoveAt(0);
                 UndoMoveslist.Add(m);
             }
+            _skipinfo = SkipInfo.Undo;
             UndoMoveslist.Add(ms);
 
 

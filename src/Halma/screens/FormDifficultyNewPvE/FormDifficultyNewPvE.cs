@@ -4,6 +4,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PhantomEngine2D.GUI;
 using PhantomEngine2D.ScreenManager;
+using SymeVik.UIControls;
 using System;
 using System.IO;
 
@@ -271,6 +272,9 @@ namespace Halma.screens.FormDifficultyNewPvE
             // The board is built first with the current difficulty, and the saved state is then
             // loaded into it.
             FormGameNewAI.FormGameNewAI.brd.load(memorySound);
+            // The undo history starts from the loaded position, not from the new board's.
+            SavedMovesList.MaxHistory = 10;
+            SavedMovesList.AddUndo(FormGameNewAI.FormGameNewAI.brd._save());
             // и удаляем 
             FileSystemUtils.DeleteFile("newpve.sav");
             ScreenManager.ActivateScreenByName("FormGameNewAI");

@@ -147,6 +147,7 @@ namespace Halma.screens.FormGameNewAI
                     // Loading after the handlers are attached keeps the new board consistent with
                     // the saved position.
                     _brd.load(ms);
+                    _brd.HighLightPossibleMoves = hpc;
                     brd.IsActive = true;
                 }
 

@@ -158,6 +158,8 @@ namespace Halma.screens.FormGameNewAI
                         sd[x, y] = +reader.ReadInt32();
                     }
                 }
+                // The AI is made anew for the loaded size, so it plays and judges by its camps.
+                ai = new Halma.NewAI.NewAI(is9X9, depth);
                 ai.Load(sd);
                 // Clears selection state so no highlight from before the load remains.
                 PossibleMoveList.Clear();

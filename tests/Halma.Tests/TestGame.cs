@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using Halma;
+using halmavs2015;
+using Microsoft.Xna.Framework;
+using PhantomEngine2D.InputManagers;
+using PhantomEngine2D.ScreenManager;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Halma.Tests
+{
+    /// <summary>
+    /// One Game1 for the whole run, on a thread of its own that owns its window and GL context.
+    /// Before it starts, the saves hold Russian, difficulty 3 and the wood skin.
+    /// </summary>
+    static class TestGame
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        static Game1 game;
+        public static readonly GameTime Frame = new GameTime(TimeSpan.Zero, TimeSpan.FromMilliseconds(33));
+        public static bool LoadingShownFirst;
+
+        static TestGame()
+        {
+            var thread = new Thread(() => { foreach (var a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
+            thread.Start();
+            work.Add(Start);
+        }
+
+        static void Start()
+        {
+            foreach (string f in new[] { "diff.sav", "lang.sav", "skin.sav", "hlnmnewai.sav", "newpve.sav" })
+                FileSystemUtils.DeleteFile(f);
+            Save("lang.sav", w => w.Write((short)1));
+            Save("diff.sav", w => w.Write(3));
+            Save("skin.sav", w => w.Write(2));
+            Game.Activity = new Activity1();
+            game = new Game1();
+            game.RunOneFrame();
+            LoadingShownFirst = !Commons.IsDataLoaded;
+            Pump();
+            game.RunOneFrame();
+        }
+
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            using var done = new ManualResetEventSlim();
+            work.Add(() => { try { action(); } catch (Exception e) { error = e; } done.Set(); });
+            done.Wait();
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        public static Game1 Game1 => game;
+
+        static readonly MethodInfo runUiActions = typeof(Game).Assembly
+            .GetType("Microsoft.Xna.Framework.Threading").GetMethod("Run", BindingFlags.Static | BindingFlags.NonPublic);
+
+        /// <summary>
+        /// Runs frames, with the GL work the loading thread hands to this one, as the game loop
+        /// does, until a skin that loads in the background is there.
+        /// </summary>
+        public static void Pump()
+        {
+            for (int i = 0; i < 300 && !Commons.IsDataLoaded; i++)
+            {
+                runUiActions.Invoke(null, null);
+                game.RunOneFrame();
+            }
+            Assert.True(Commons.IsDataLoaded);
+        }
+
+        public static void Save(string name, Action<BinaryWriter> write)
+        {
+            var ms = new MemoryStream();
+            var w = new BinaryWriter(ms);
+            write(w);
+            w.Flush();
+            FileSystemUtils.Save(ms, name);
+        }
+
+        public static void Update(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++) ScreenManager.Update(Frame);
+        }
+
+        /// <summary>
+        /// A press at a point of the 480x800 screen, as InputManager gives it to the screens.
+        /// </summary>
+        public static void Click(Point p)
+        {
+            InputManager.MousePosition = p;
+            InputManager.IsMouseDown = true;
+            ScreenManager.Update(Frame);
+            InputManager.IsMouseDown = false;
+        }
+
+        public static void Draw() => ScreenManager.Draw(Frame);
+    }
+}
