@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using Halma;
 using halmavs2015;
 using Microsoft.Xna.Framework;
+using PhantomEngine2D.GUI;
 using PhantomEngine2D.InputManagers;
 using PhantomEngine2D.ScreenManager;
 using Xunit;
@@ -101,5 +103,59 @@ namespace Halma.Tests
         }
 
         public static void Draw() => ScreenManager.Draw(Frame);
+
+        public static T Get<T>(object o, string field) =>
+            (T)(o as Type ?? o.GetType()).GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)
+                .GetValue(o is Type ? null : o);
+
+        /// <summary>
+        /// The elements of type T in the active screen's GUI, in the order they were added.
+        /// </summary>
+        public static List<T> Elements<T>() where T : GuiElement
+        {
+            var found = new List<T>();
+            void Walk(GuiElement e)
+            {
+                if (e is T t) found.Add(t);
+                if (e is GuiContainer c) foreach (var child in Get<List<GuiElement>>(c, "m_children")) Walk(child);
+            }
+            Walk(Get<GuiManager>(ScreenManager.ActiveScreen, "gm").RootElement);
+            return found;
+        }
+
+        /// <summary>
+        /// Presses an element of the screen as it was last drawn.
+        /// </summary>
+        public static void Press(GuiElement e)
+        {
+            Draw();
+            Click(Get<Rectangle>(e, "m_bounds").Center);
+        }
+
+        /// <summary>
+        /// Presses the index-th ContentButton of the active screen.
+        /// </summary>
+        public static void Press(int index) => Press(Elements<ContentButton>()[index]);
+
+        public static bool Exists(string file) => FileSystemUtils.IsFileExist(file);
+
+        public static T Read<T>(string file, Func<BinaryReader, T> read)
+        {
+            var ms = FileSystemUtils.load(file);
+            ms.Position = 0;
+            return read(new BinaryReader(ms));
+        }
+
+        /// <summary>
+        /// Runs the screens with the console's output caught.
+        /// </summary>
+        public static string Output(Action action)
+        {
+            var old = Console.Out;
+            var sw = new StringWriter();
+            Console.SetOut(sw);
+            try { action(); } finally { Console.SetOut(old); }
+            return sw.ToString();
+        }
     }
 }
