@@ -18,7 +18,8 @@ namespace Halma.Tests
 {
     /// <summary>
     /// One Game1 for the whole run, on a thread of its own that owns its window and GL context.
-    /// Before it starts, the saves hold Russian, difficulty 3 and the wood skin.
+    /// Before it starts, the saves hold Russian, difficulty 3 and the wood skin; they are deleted
+    /// when the run ends.
     /// </summary>
     static class TestGame
     {
@@ -32,12 +33,14 @@ namespace Halma.Tests
             var thread = new Thread(() => { foreach (var a in work.GetConsumingEnumerable()) a(); }) { IsBackground = true };
             thread.Start();
             work.Add(Start);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => { foreach (string f in Saves) FileSystemUtils.DeleteFile(f); };
         }
+
+        static readonly string[] Saves = { "diff.sav", "lang.sav", "skin.sav", "hlnmnewai.sav", "newpve.sav" };
 
         static void Start()
         {
-            foreach (string f in new[] { "diff.sav", "lang.sav", "skin.sav", "hlnmnewai.sav", "newpve.sav" })
-                FileSystemUtils.DeleteFile(f);
+            foreach (string f in Saves) FileSystemUtils.DeleteFile(f);
             Save("lang.sav", w => w.Write((short)1));
             Save("diff.sav", w => w.Write(3));
             Save("skin.sav", w => w.Write(2));
