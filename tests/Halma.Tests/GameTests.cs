@@ -188,6 +188,10 @@ namespace Halma.Tests
                 Assert.Equal("FormGameNewAI", SM.ActiveScreen.Name);
                 Assert.False(Exists("newpve.sav"));
                 Assert.Equal(position, Board._save().ToArray());
+                Point from = Ai.LightCounters.Find(p => Ai.GetPossibleMoveList(p.ToVector2()).Count > 0);
+                Round(from, Ai.GetPossibleMoveList(from.ToVector2())[0]);
+                Press(3);
+                Assert.Equal(position, Board._save().ToArray());
                 Assert.False(SavedMovesList.CanUndo);
 
                 // The continued 16-piece game is judged on 16-piece camps.
