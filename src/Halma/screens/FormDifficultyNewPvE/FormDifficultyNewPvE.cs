@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using PhantomEngine2D.GUI;
 using PhantomEngine2D.ScreenManager;
-using SymeVik.UIControls;
 using System;
 using System.IO;
 
@@ -264,17 +263,15 @@ namespace Halma.screens.FormDifficultyNewPvE
             int screenheight = Commons.ScreenSize.Height;
             // The board is 480 by 480 pixels, centred horizontally and raised 50 pixels above the
             // vertical centre; on an 800 by 1280 screen its origin is (160, 350).
-            FormGameNewAI.FormGameNewAI.brd = new NewAIBoard(
+            NewAIBoard board = new NewAIBoard(
                 new Rectangle((Commons.ScreenSize.Width - 480) / 2, (screenheight - 480) / 2 - 50, 480, 480),
                 true, ContentData.difficulty);
             // загрузка
             MemoryStream memorySound = FileSystemUtils.load("newpve.sav");
             // The board is built first with the current difficulty, and the saved state is then
-            // loaded into it.
-            FormGameNewAI.FormGameNewAI.brd.load(memorySound);
-            // The undo history starts from the loaded position, not from the new board's.
-            SavedMovesList.MaxHistory = 10;
-            SavedMovesList.AddUndo(FormGameNewAI.FormGameNewAI.brd._save());
+            // loaded into it before it is handed on, so the undo history starts from that state.
+            board.load(memorySound);
+            FormGameNewAI.FormGameNewAI.brd = board;
             // и удаляем 
             FileSystemUtils.DeleteFile("newpve.sav");
             ScreenManager.ActivateScreenByName("FormGameNewAI");
