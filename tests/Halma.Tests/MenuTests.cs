@@ -97,6 +97,7 @@ namespace Halma.Tests
                 var particles = Get<ParticleSystemManager>(SM.ActiveScreen, "particles");
                 Update(5);
                 Assert.True(particles[0].ParticleSystem.TotalActive > 0);
+                Assert.Equal(Color.Orange, CE.FromColor(Color.Orange, 1f));
                 Draw();
 
                 Assert.DoesNotContain("interstitial", Output(() => SM.ActivateScreenByName("FormWin")));

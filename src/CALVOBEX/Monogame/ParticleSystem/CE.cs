@@ -27,7 +27,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
         {
             // Keeps the RGB channels of fromColor and replaces only alpha. Draw uses it to fade
             // palette colours.
-            return new Color((float)fromColor.R, (float)fromColor.G, (float)fromColor.B, alpha);
+            return new Color(fromColor, alpha);
         }
     }
 }

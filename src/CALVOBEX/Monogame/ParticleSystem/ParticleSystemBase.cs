@@ -374,7 +374,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
                             // Falls back to BaseColor when there is no palette.
                             if (BaseColorArray == null || BaseColorArray.Length == 0)
                             {
-                                color = new Color((float)BaseColor.R, (float)BaseColor.G, (float)BaseColor.B, alpha);
+                                color = new Color(BaseColor, alpha);
                             }
                             else
                             {
