@@ -93,10 +93,14 @@ namespace Halma.Tests
             Assert.Equal("hI ", edit.Text);
             Keys(gm, Microsoft.Xna.Framework.Input.Keys.Back);
             Assert.Equal("hI", edit.Text);
+            // A key let go while another is held adds nothing.
+            Keys(gm, Microsoft.Xna.Framework.Input.Keys.H, Microsoft.Xna.Framework.Input.Keys.J);
+            Keys(gm, Microsoft.Xna.Framework.Input.Keys.J);
+            Assert.Equal("hIh", edit.Text);
             Press(gm, new Point(5, 5));
             Assert.Null(gm.FocusedElement);
             Keys(gm, Microsoft.Xna.Framework.Input.Keys.A);
-            Assert.Equal("hI", edit.Text);
+            Assert.Equal("hIh", edit.Text);
             Keys(gm);
         }
 

@@ -97,6 +97,7 @@ namespace Halma.Tests
                 var particles = Get<ParticleSystemManager>(SM.ActiveScreen, "particles");
                 Update(5);
                 Assert.True(particles[0].ParticleSystem.TotalActive > 0);
+                Assert.Equal(-1, particles["dot"].KeyToIndex("flame"));
                 Assert.Equal(Color.Orange, CE.FromColor(Color.Orange, 1f));
                 Draw();
 

@@ -60,6 +60,21 @@ namespace Halma.Tests
         }
 
         [Fact]
+        public void SearchScoresAMoveAsItsGainPlusTheReplyWithAndWithoutThreads()
+        {
+            var ai = new NewAIBase(true, 2);
+            foreach (bool noMT in new[] { true, false })
+            {
+                MoveInfo move = ai.GetBestMove(noMT);
+                var field = (int[,])ai.field.Clone();
+                field[move.Startpos.X, move.Startpos.Y] = 0;
+                field[move.Endpos.X, move.Endpos.Y] = 2;
+                int gain = ai.weight4Black[move.Endpos.X, move.Endpos.Y] - ai.weight4Black[move.Startpos.X, move.Startpos.Y];
+                Assert.Equal(gain + ai.GetBestMoveRecursive(field, false, 1, int.MinValue, int.MaxValue), move.Weight);
+            }
+        }
+
+        [Fact]
         public void ComputerRulesPackTheReplyAndAnswerZeroWithoutAMove()
         {
             var rules = new PlayVSai();

@@ -153,7 +153,7 @@ namespace Halma.NewAI
 
         /// <summary>
         /// True when black already fills its target corner: at least 6 of the 3x3 cells on the 9x9
-        /// board, or 12 cells of a 4x2 area on the 16x16 board.
+        /// board, or 12 of the 4x4 cells on the 16x16 board.
         /// </summary>
         private bool dontRandomizeMove()
         {
@@ -182,7 +182,7 @@ namespace Halma.NewAI
                 count = 0;
                 for (int i = 0; i < 4; i++)
                 {
-                    for (int j = 6; j < 8; j++)
+                    for (int j = 4; j < 8; j++)
                     {
                         if (field[i, j] == (int)Player.Black)
                         {

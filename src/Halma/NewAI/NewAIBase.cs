@@ -269,7 +269,7 @@ namespace Halma.NewAI
                     {
                         clone[counter.X, counter.Y] = 0;
                         clone[possmove.X, possmove.Y] = 2;
-                        int w = Math.Max(weight4Black[possmove.X, possmove.Y] - weight4Black[counter.X, counter.Y], GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue));
+                        int w = weight4Black[possmove.X, possmove.Y] - weight4Black[counter.X, counter.Y] + GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue);
                         clone[counter.X, counter.Y] = 2;
                         clone[possmove.X, possmove.Y] = 0;
                         scoredmoves.Add(new MoveInfo(counter, possmove, w));
@@ -287,7 +287,7 @@ namespace Halma.NewAI
                         {
                             clone[item.X, item.Y] = 0;
                             clone[possmove.X, possmove.Y] = 2;
-                            int w = weight4Black[possmove.X, possmove.Y] - weight4Black[item.X, item.Y] - GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue);
+                            int w = weight4Black[possmove.X, possmove.Y] - weight4Black[item.X, item.Y] + GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue);
                             clone[item.X, item.Y] = 2;
                             clone[possmove.X, possmove.Y] = 0;
                             // List<T> does not support concurrent Add, so adds from the tasks are

@@ -36,6 +36,11 @@ namespace PhantomEngine2D.GUI
         public GuiElement FocusedElement { get; set; }
 
         /// <summary>
+        /// The keyboard as it was before the change now handed to the focused element.
+        /// </summary>
+        public KeyboardState PreviousKeyboardState { get; private set; }
+
+        /// <summary>
         /// The element pressed and still held.
         /// </summary>
         public GuiElement PressedElement { get; private set; }
@@ -78,6 +83,7 @@ namespace PhantomEngine2D.GUI
             }
             if (InputManager.CurrectKeyboardState != m_keyboard)
             {
+                PreviousKeyboardState = m_keyboard;
                 m_keyboard = InputManager.CurrectKeyboardState;
                 FocusedElement?.OnKeyboardChanged();
             }

@@ -51,8 +51,8 @@ namespace PhantomEngine2D.GUI
         public override void Draw(SpriteBatch sprite)
         {
 
-            // A null or empty Text draws nothing, and that includes the caret.
-            if (Font != null && !string.IsNullOrEmpty(Text))
+            // A null or empty Text draws nothing but the caret while focused.
+            if (Font != null && (!string.IsNullOrEmpty(Text) || Manager.FocusedElement == this))
             {
                 string showText = Text;
 
@@ -70,10 +70,10 @@ namespace PhantomEngine2D.GUI
         public override void OnKeyboardChanged()
         {
             // Backspace takes priority. While it is down, no character is added in the same
-            // change.
+            // change, and only its press deletes.
             if (InputManager.CurrectKeyboardState.IsKeyDown(Keys.Back))
             {
-                if (!string.IsNullOrEmpty(Text))
+                if (Manager.PreviousKeyboardState.IsKeyUp(Keys.Back) && !string.IsNullOrEmpty(Text))
                     Text = Text.Substring(0, Text.Length - 1);
                 return;
             }
@@ -81,11 +81,11 @@ namespace PhantomEngine2D.GUI
             // Only the left Shift key is checked, and it uppercases the letter.
             bool shift = InputManager.CurrectKeyboardState[Keys.LeftShift] == KeyState.Down;
 
-            // At most one character is added per keyboard change. The first held key found in the
-            // map wins and the rest are ignored.
+            // At most one character is added per keyboard change. The first key found in the map
+            // that has just gone down wins and the rest are ignored.
             foreach (var k in c_keyMap.Keys)
             {
-                if (InputManager.CurrectKeyboardState.IsKeyDown(k))
+                if (InputManager.CurrectKeyboardState.IsKeyDown(k) && Manager.PreviousKeyboardState.IsKeyUp(k))
                 {
                     Text += shift ? char.ToUpper(c_keyMap[k]).ToString() : c_keyMap[k].ToString();
                     break;

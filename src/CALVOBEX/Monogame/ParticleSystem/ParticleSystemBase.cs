@@ -166,19 +166,18 @@ namespace CALVOBEX.Monogame.ParticleSystem
             Enabled = true;
             Visible = true;
             int numParticles = 0;
-            // The upper bound is exclusive, and min > max throws ArgumentOutOfRangeException.
+            // Both bounds are inclusive, and min > max + 1 throws ArgumentOutOfRangeException.
             int particlesToAdd = random.Next(minNumParticles,
-                maxNumParticles);
+                maxNumParticles + 1);
             for (int i = 0; i < particles.Length; i++)
             {
                 if (!particles[i].Active)
                 {
                     numParticles++;
 
-                    // The counter rises before this check, so particlesToAdd - 1 particles start.
-                    // A roll of 5 starts 4, and a roll of 1 starts none. With too few free slots,
-                    // fewer start and none are evicted.
-                    if (numParticles >= particlesToAdd)
+                    // particlesToAdd particles start: a roll of 5 starts 5. With too few free
+                    // slots, fewer start and none are evicted.
+                    if (numParticles > particlesToAdd)
                         break;
                     if (IsDirectional)
                     {

@@ -11,7 +11,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
     {
         /// <summary>
         /// Only entries whose type is exactly fxFlame are applied. KeyToIndex casts every entry to
-        /// GxParticleEffect.
+        /// fxFlame.
         /// </summary>
         public List<object> Effects = new List<object>();
 
@@ -64,8 +64,9 @@ namespace CALVOBEX.Monogame.ParticleSystem
         {
             for (int i = 0; i < Effects.Count; i++)
             {
-                // Compares keys case-insensitively with ToLower. A null key throws.
-                if (((GxParticleEffect)Effects[i]).Key.ToLower() == key.ToLower())
+                // Compares keys case-insensitively with ToLower. An effect without a key matches
+                // none; a null key throws.
+                if (((fxFlame)Effects[i]).Key?.ToLower() == key.ToLower())
                     return i;
             }
             return -1;
