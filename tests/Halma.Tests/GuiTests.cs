@@ -25,7 +25,7 @@ namespace Halma.Tests
 
         static void Keys(GuiManager gm, params Keys[] keys)
         {
-            InputManager.CurrectKeyboardState = new KeyboardState(keys);
+            InputManager.CurrentKeyboardState = new KeyboardState(keys);
             gm.Update(Frame);
         }
 

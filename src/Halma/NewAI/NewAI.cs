@@ -39,8 +39,8 @@ namespace Halma.NewAI
                     // One copy per piece; each trial move is applied to this copy and undone after
                     // scoring, so the next move starts from the same board.
                     int[,] fieldclone2 = (int[,])fieldclone.Clone();
-                    List<Point> movessss = GetPossibleMoveList(pos, fieldclone);
-                    foreach (Point move in movessss)
+                    List<Point> moves = GetPossibleMoveList(pos, fieldclone);
+                    foreach (Point move in moves)
                     {
                         fieldclone2[pos.X, pos.Y] = 0;
                         fieldclone2[move.X, move.Y] = 2;
@@ -68,7 +68,7 @@ namespace Halma.NewAI
 
             // Это небольшой костыль
 
-            if (IsCounertBlocked())
+            if (IsCounterBlocked())
             {
                 MoveInfo mi = GetUnblockMove((int[,])field.Clone());
                 if (mi.Endpos.X != -1)
@@ -278,7 +278,7 @@ namespace Halma.NewAI
         /// at least 12 in its target and from 1 to 4 pieces in the 2x2 corner at columns 0 to 1,
         /// rows 6 to 7.
         /// </summary>
-        private bool IsCounertBlocked()
+        private bool IsCounterBlocked()
         {
 
             // проверка 9x9
@@ -404,7 +404,7 @@ namespace Halma.NewAI
         private List<MoveInfo> GetMovesParallel(int[,] fieldclone, List<Point> bposes)
         {
 
-            List<MoveInfo> scoredmovesParrallel = new List<MoveInfo>(bposes.Count * 4);
+            List<MoveInfo> scoredmovesParallel = new List<MoveInfo>(bposes.Count * 4);
             List<PosInfo> pl = new List<PosInfo>(bposes.Count);
 
             foreach (Point pos in bposes)
@@ -421,8 +421,8 @@ namespace Halma.NewAI
                 NewAIBase ai = new NewAIBase(is9X9, maxdepth, field);
 
                 Point pos = item.Pos;
-                List<Point> movessss = ai.GetPossibleMoveList(item.Pos, field);
-                foreach (Point move in movessss)
+                List<Point> moves = ai.GetPossibleMoveList(item.Pos, field);
+                foreach (Point move in moves)
                 {
                     ai.field[pos.X, pos.Y] = 0;
                     ai.field[move.X, move.Y] = 2;
@@ -436,13 +436,13 @@ namespace Halma.NewAI
                     ai.field[move.X, move.Y] = 0;
                     // List<T> is not thread-safe, so the results are added under a lock; the order
                     // of the moves depends on the order in which the threads finish.
-                    lock (scoredmovesParrallel)
+                    lock (scoredmovesParallel)
                     {
-                        scoredmovesParrallel.Add(new MoveInfo(pos, move, score));
+                        scoredmovesParallel.Add(new MoveInfo(pos, move, score));
                     }
                 }
             });
-            return scoredmovesParrallel;
+            return scoredmovesParallel;
         }
     }
 }

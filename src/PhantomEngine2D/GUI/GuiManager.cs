@@ -19,7 +19,7 @@ namespace PhantomEngine2D.GUI
         public GuiManager(Rectangle bounds)
         {
             m_bounds = bounds;
-            m_keyboard = InputManager.CurrectKeyboardState;
+            m_keyboard = InputManager.CurrentKeyboardState;
         }
 
         public GuiElement RootElement
@@ -81,10 +81,10 @@ namespace PhantomEngine2D.GUI
             {
                 PressedElement = null;
             }
-            if (InputManager.CurrectKeyboardState != m_keyboard)
+            if (InputManager.CurrentKeyboardState != m_keyboard)
             {
                 PreviousKeyboardState = m_keyboard;
-                m_keyboard = InputManager.CurrectKeyboardState;
+                m_keyboard = InputManager.CurrentKeyboardState;
                 FocusedElement?.OnKeyboardChanged();
             }
         }

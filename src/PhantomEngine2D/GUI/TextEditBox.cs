@@ -71,7 +71,7 @@ namespace PhantomEngine2D.GUI
         {
             // Backspace takes priority. While it is down, no character is added in the same
             // change, and only its press deletes.
-            if (InputManager.CurrectKeyboardState.IsKeyDown(Keys.Back))
+            if (InputManager.CurrentKeyboardState.IsKeyDown(Keys.Back))
             {
                 if (Manager.PreviousKeyboardState.IsKeyUp(Keys.Back) && !string.IsNullOrEmpty(Text))
                     Text = Text.Substring(0, Text.Length - 1);
@@ -79,13 +79,13 @@ namespace PhantomEngine2D.GUI
             }
 
             // Only the left Shift key is checked, and it uppercases the letter.
-            bool shift = InputManager.CurrectKeyboardState[Keys.LeftShift] == KeyState.Down;
+            bool shift = InputManager.CurrentKeyboardState[Keys.LeftShift] == KeyState.Down;
 
             // At most one character is added per keyboard change. The first key found in the map
             // that has just gone down wins and the rest are ignored.
             foreach (var k in c_keyMap.Keys)
             {
-                if (InputManager.CurrectKeyboardState.IsKeyDown(k) && Manager.PreviousKeyboardState.IsKeyUp(k))
+                if (InputManager.CurrentKeyboardState.IsKeyDown(k) && Manager.PreviousKeyboardState.IsKeyUp(k))
                 {
                     Text += shift ? char.ToUpper(c_keyMap[k]).ToString() : c_keyMap[k].ToString();
                     break;

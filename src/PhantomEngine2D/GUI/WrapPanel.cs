@@ -39,7 +39,7 @@ namespace PhantomEngine2D.GUI
             int left = 0;
             int top = 0;
             int countcur = 0;
-            int hight = 0;
+            int height = 0;
             Rectangle r = new Rectangle();
             foreach (var c in m_children)
             {
@@ -48,16 +48,16 @@ namespace PhantomEngine2D.GUI
                 r.Width = c.MeasureSize.X;
                 r.Height = c.MeasureSize.Y;
                 left += r.Width;
-                hight = Math.Max(hight, r.Height);
+                height = Math.Max(height, r.Height);
                 countcur++;
                 // The break is checked after the child is placed, so the child that fills a row
                 // stays on that row.
                 if (countcur >= _count_width)
                 {
                     countcur = 0;
-                    top += hight;
+                    top += height;
                     left = 0;
-                    hight = 0;
+                    height = 0;
                 }
                 c.Layout(r);
             }

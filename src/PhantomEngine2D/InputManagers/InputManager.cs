@@ -22,12 +22,12 @@ namespace PhantomEngine2D.InputManagers
         /// True while the button is held.
         /// </summary>
         public static bool IsMousePressed;
-        public static KeyboardState CurrectKeyboardState;
+        public static KeyboardState CurrentKeyboardState;
 
         public static void Initialize()
         {
             IsMousePressed = Mouse.GetState().LeftButton == ButtonState.Pressed;
-            CurrectKeyboardState = Keyboard.GetState();
+            CurrentKeyboardState = Keyboard.GetState();
         }
 
         public static void Update(GameTime gameTime)
@@ -37,7 +37,7 @@ namespace PhantomEngine2D.InputManagers
             bool pressed = mouse.LeftButton == ButtonState.Pressed;
             IsMouseDown = pressed && !IsMousePressed;
             IsMousePressed = pressed;
-            CurrectKeyboardState = Keyboard.GetState();
+            CurrentKeyboardState = Keyboard.GetState();
         }
     }
 }

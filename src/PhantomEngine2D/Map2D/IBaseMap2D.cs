@@ -40,7 +40,7 @@ namespace PhantomEngine2D.Map2D
         /// GenerateNewMap, not pixels.
         /// </summary>
         void AddObject(int id, int X_Pos_On_Map, int Y_Pos_On_Map);
-        bool IsBisyByObject(int X_Pos_On_Map, int Y_Pos_On_Map);
+        bool IsBusyByObject(int X_Pos_On_Map, int Y_Pos_On_Map);
         /// <summary>
         /// Converts a screen position into tile indices, returned as a Vector2 rather than a Point.
         /// </summary>

@@ -141,7 +141,7 @@ namespace SymeVik.UIControls
             _canundo = true;
             _canredo = false;
         }
-        public static void AddUndufromboard(MemoryStream ms)
+        public static void AddUndofromboard(MemoryStream ms)
         {
         }
 

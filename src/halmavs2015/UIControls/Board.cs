@@ -126,7 +126,7 @@ namespace halmavs2015.UIControls
             }
             if (gh == GameMode.Normal)
             {
-                ai = new PlayVSaiNprmal();
+                ai = new PlayVSaiNormal();
                 gamemode = CurGameMode.PvsAI;
             }
             if (gh == GameMode.Hard)

@@ -26,7 +26,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
         /// <summary>
         /// Target the flame returns to whenever a draw does not start a new swing.
         /// </summary>
-        public float WindDirecton = -90f;
+        public float WindDirection = -90f;
 
         /// <summary>
         /// A random draw above this value triggers a change, so a higher value means fewer changes.
@@ -248,7 +248,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
                     {
                         modifier = (float)_DirectionalRandom.NextDouble() * _MaxAngle;
                         // A new swing needs a draw above WindChangeIndex and an elapsed still
-                        // time. Otherwise the flame heads for WindDirecton.
+                        // time. Otherwise the flame heads for WindDirection.
                         if (_DirectionalRandom.NextDouble() > WindChangeIndex && _Timer >= _StillTo)
                         {
                             _Timer = 0;
@@ -278,7 +278,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
                         }
                         else
                         {
-                            _DirectionTarget = WindDirecton;
+                            _DirectionTarget = WindDirection;
                         }
                         _DirectionKeep = _DirectionTarget;
                     }

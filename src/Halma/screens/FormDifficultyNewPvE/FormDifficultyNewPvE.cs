@@ -213,7 +213,7 @@ namespace Halma.screens.FormDifficultyNewPvE
             }
             Text_Block.Text = ContentData.difficulty.ToString();
 
-            SaveDiffitulty();
+            SaveDifficulty();
         }
 
         private void Button_Down_Click(object sender, EventArgs e)
@@ -225,14 +225,14 @@ namespace Halma.screens.FormDifficultyNewPvE
             }
             Text_Block.Text = ContentData.difficulty.ToString();
 
-            SaveDiffitulty();
+            SaveDifficulty();
         }
 
         /// <summary>
         /// Saves the difficulty to diff.sav as a single int written by BinaryWriter, replacing any
         /// earlier file.
         /// </summary>
-        private void SaveDiffitulty()
+        private void SaveDifficulty()
         {
             string filename = "diff.sav";
             if (FileSystemUtils.IsFileExist(filename))

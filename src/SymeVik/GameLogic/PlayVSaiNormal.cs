@@ -3,9 +3,9 @@ namespace SymeVik.GameLogic
     /// <summary>
     /// The computer searches 2 moves deep.
     /// </summary>
-    public class PlayVSaiNprmal : PlayVSai
+    public class PlayVSaiNormal : PlayVSai
     {
-        public PlayVSaiNprmal() : base(2)
+        public PlayVSaiNormal() : base(2)
         {
         }
     }
