@@ -120,12 +120,12 @@ namespace SymeVik.GameLogic
         bool CheckOther(Path p, Vector2 sp)
         {
             Vector2 rez;
-            Vector2 Counter;
+            Vector2 middle;
 
             rez = sp + Vector2.UnitX * 2;
-            Counter = sp + Vector2.UnitX;
+            middle = sp + Vector2.UnitX;
             // A jump needs a free landing cell in the field and a counter in the cell jumped over.
-            if (SearchField.Contains(rez) && AllCountersPos.Contains(Counter))
+            if (SearchField.Contains(rez) && AllCountersPos.Contains(middle))
             {
                 if (!poseshennie.Contains(rez))
                 {
@@ -147,8 +147,8 @@ namespace SymeVik.GameLogic
                 }
             }
             rez = sp + Vector2.UnitY * 2;
-            Counter = sp + Vector2.UnitY;
-            if (SearchField.Contains(rez) && AllCountersPos.Contains(Counter))
+            middle = sp + Vector2.UnitY;
+            if (SearchField.Contains(rez) && AllCountersPos.Contains(middle))
             {
                 if (!poseshennie.Contains(rez))
                 {
@@ -170,8 +170,8 @@ namespace SymeVik.GameLogic
                 }
             }
             rez = sp - Vector2.UnitX * 2;
-            Counter = sp - Vector2.UnitX;
-            if (SearchField.Contains(rez) && AllCountersPos.Contains(Counter))
+            middle = sp - Vector2.UnitX;
+            if (SearchField.Contains(rez) && AllCountersPos.Contains(middle))
             {
                 if (!poseshennie.Contains(rez))
                 {
@@ -195,8 +195,8 @@ namespace SymeVik.GameLogic
                 }
             }
             rez = sp - Vector2.UnitY * 2;
-            Counter = sp - Vector2.UnitY;
-            if (SearchField.Contains(rez) && AllCountersPos.Contains(Counter))
+            middle = sp - Vector2.UnitY;
+            if (SearchField.Contains(rez) && AllCountersPos.Contains(middle))
             {
                 if (!poseshennie.Contains(rez))
                 {

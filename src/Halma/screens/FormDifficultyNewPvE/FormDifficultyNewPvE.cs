@@ -17,8 +17,8 @@ namespace Halma.screens.FormDifficultyNewPvE
         private GuiManager gm;
         private GraphicsDevice graphicsDevice;
 
-        private ContentButton button_normal;
-        private ContentButton button_hard;
+        private ContentButton button_9x9;
+        private ContentButton button_16x16;
         private ContentButton button_continue;
         private ContentButton button_return;
 
@@ -45,32 +45,32 @@ namespace Halma.screens.FormDifficultyNewPvE
             string filename = "hlnmnewai.sav";
             if (FileSystemUtils.IsFileExist(filename))
             {
-                MemoryStream memorySound = FileSystemUtils.load(filename);
+                MemoryStream memoryHints = FileSystemUtils.load(filename);
                 // The stream is rewound before reading so the boolean is read from the first byte.
-                memorySound.Position = 0;
+                memoryHints.Position = 0;
 
-                Commons.highlightmoves = new BinaryReader(memorySound).ReadBoolean();
+                Commons.highlightmoves = new BinaryReader(memoryHints).ReadBoolean();
             }
 
             gm = new GuiManager(Commons.ScreenSize);
 
-            button_normal = new ContentButton()
+            button_9x9 = new ContentButton()
             {
                 NormalDrawable = new TextureDrawable(ContentData.button9x9),
                 ClickedDrawable = new TextureDrawable(ContentData.button9x9),
                 MarginVert = MarginVert
             };
 
-            button_normal.Click += Button_normal_Click;
+            button_9x9.Click += Button_9x9_Click;
 
-            button_hard = new ContentButton()
+            button_16x16 = new ContentButton()
             {
                 NormalDrawable = new TextureDrawable(ContentData.button16x16),
                 ClickedDrawable = new TextureDrawable(ContentData.button16x16),
                 MarginVert = MarginVert
             };
 
-            button_hard.Click += Button_hard_Click;
+            button_16x16.Click += Button_16x16_Click;
 
             button_continue = new ContentButton()
             {
@@ -131,8 +131,8 @@ namespace Halma.screens.FormDifficultyNewPvE
             stack.VAlignment = GuiAlignment.Center;
             stack.HAlignment = GuiAlignment.Stretch;
 
-            stack.AddElement(button_normal);
-            stack.AddElement(button_hard);
+            stack.AddElement(button_9x9);
+            stack.AddElement(button_16x16);
 
             stack.AddElement(new TextBlock()
             {
@@ -252,13 +252,13 @@ namespace Halma.screens.FormDifficultyNewPvE
         private void Button_continue_Click(object sender, EventArgs e)
         {
             // Sends an analytics event; "cont" gets an "_hl" suffix when move hints are on.
-            Activity1 sss = (Activity1)Microsoft.Xna.Framework.Game.Activity;
+            Activity1 activity = (Activity1)Microsoft.Xna.Framework.Game.Activity;
             string varname = "cont";
             if (Commons.highlightmoves)
             {
                 varname = varname + "_hl";
             }
-            sss.SendEvent(varname);
+            activity.SendEvent(varname);
 
             int screenheight = Commons.ScreenSize.Height;
             // The board is 480 by 480 pixels, centred horizontally and raised 50 pixels above the
@@ -267,26 +267,26 @@ namespace Halma.screens.FormDifficultyNewPvE
                 new Rectangle((Commons.ScreenSize.Width - 480) / 2, (screenheight - 480) / 2 - 50, 480, 480),
                 true, ContentData.difficulty);
             // загрузка
-            MemoryStream memorySound = FileSystemUtils.load("newpve.sav");
+            MemoryStream memorySave = FileSystemUtils.load("newpve.sav");
             // The board is built first with the current difficulty, and the saved state is then
             // loaded into it before it is handed on, so the undo history starts from that state.
-            board.load(memorySound);
+            board.load(memorySave);
             FormGameNewAI.FormGameNewAI.brd = board;
             // и удаляем 
             FileSystemUtils.DeleteFile("newpve.sav");
             ScreenManager.ActivateScreenByName("FormGameNewAI");
         }
 
-        private void Button_hard_Click(object sender, EventArgs e)
+        private void Button_16x16_Click(object sender, EventArgs e)
         {
-            Activity1 sss = (Activity1)Microsoft.Xna.Framework.Game.Activity;
+            Activity1 activity = (Activity1)Microsoft.Xna.Framework.Game.Activity;
             // The event name records board size, difficulty and hints, for example "NG16_2_hl".
             string varname = "NG16_" + ContentData.difficulty.ToString();
             if(Commons.highlightmoves)
             {
                 varname = varname + "_hl";
             }
-            sss.SendEvent(varname);
+            activity.SendEvent(varname);
 
             int screenheight = Commons.ScreenSize.Height;
             FormGameNewAI.FormGameNewAI.brd = new NewAIBoard(
@@ -295,15 +295,15 @@ namespace Halma.screens.FormDifficultyNewPvE
             ScreenManager.ActivateScreenByName("FormGameNewAI");
         }
 
-        private void Button_normal_Click(object sender, EventArgs e)
+        private void Button_9x9_Click(object sender, EventArgs e)
         {
-            Activity1 sss = (Activity1)Microsoft.Xna.Framework.Game.Activity;
+            Activity1 activity = (Activity1)Microsoft.Xna.Framework.Game.Activity;
             string varname = "NG9_" + ContentData.difficulty.ToString();
             if (Commons.highlightmoves)
             {
                 varname = varname + "_hl";
             }
-            sss.SendEvent(varname);
+            activity.SendEvent(varname);
 
             int screenheight = Commons.ScreenSize.Height;
             FormGameNewAI.FormGameNewAI.brd = new NewAIBoard(
