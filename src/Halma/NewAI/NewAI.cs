@@ -43,7 +43,7 @@ namespace Halma.NewAI
                     foreach (Point move in moves)
                     {
                         fieldclone2[pos.X, pos.Y] = 0;
-                        fieldclone2[move.X, move.Y] = 2;
+                        fieldclone2[move.X, move.Y] = (int)Player.Black;
                         // Score is the weight gained by moving from pos to move plus the search
                         // result; for example, going from weight 3 to weight 7 with a search value
                         // of 10 gives 14.
@@ -55,7 +55,7 @@ namespace Halma.NewAI
                         {
                             score += 75000;
                         }
-                        fieldclone2[pos.X, pos.Y] = 2;
+                        fieldclone2[pos.X, pos.Y] = (int)Player.Black;
                         fieldclone2[move.X, move.Y] = 0;
                         scoredmoves.Add(new MoveInfo(pos, move, score));
                     }
@@ -425,14 +425,14 @@ namespace Halma.NewAI
                 foreach (Point move in moves)
                 {
                     ai.field[pos.X, pos.Y] = 0;
-                    ai.field[move.X, move.Y] = 2;
+                    ai.field[move.X, move.Y] = (int)Player.Black;
                     int score = weight4Black[move.X, move.Y] - weight4Black[pos.X, pos.Y]
                             + GetBestMoveRecursive(field, false, maxdepth - 1, int.MinValue, int.MaxValue);
                     if (CheckWin(field, false))
                     {
                         score += 225000;
                     }
-                    ai.field[pos.X, pos.Y] = 2;
+                    ai.field[pos.X, pos.Y] = (int)Player.Black;
                     ai.field[move.X, move.Y] = 0;
                     // List<T> is not thread-safe, so the results are added under a lock; the order
                     // of the moves depends on the order in which the threads finish.

@@ -129,16 +129,16 @@ namespace Halma.NewAI
         private void Gen9x9Field()
         {
             // WHITE PLAYER
-            field = new int[8,8];
+            field = new int[fieldSize, fieldSize];
             for (int i = 0; i < 3; i++)
                 for (int j = 5; j < 8; j++)
-                    field[i, j] = 1;
+                    field[i, j] = (int)Player.White;
 
 
             // BLACK PLAYER
             for (int i = 5; i < 8; i++)
                 for (int j = 0; j < 3; j++)
-                    field[i, j] = 2;
+                    field[i, j] = (int)Player.Black;
 
         }
 
@@ -149,13 +149,13 @@ namespace Halma.NewAI
         private void Gen16x16Field()
         {
 
-            field = new int[8, 8];
+            field = new int[fieldSize, fieldSize];
 
             for (int i = 0; i < 4; i++)
             {
                 for (int j = 4; j < 8; j++)
                 {
-                    field[i, j] = 1;
+                    field[i, j] = (int)Player.White;
                 }
             }
 
@@ -163,7 +163,7 @@ namespace Halma.NewAI
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    field[i, j] = 2;
+                    field[i, j] = (int)Player.Black;
                 }
             }
         }        
@@ -191,7 +191,7 @@ namespace Halma.NewAI
                     {
                         for (int j = 0; j < 3; j++)
                         {
-                            if (field[i,j] != 1)
+                            if (field[i,j] != (int)Player.White)
                             {
                                 result = false;
                             }
@@ -204,7 +204,7 @@ namespace Halma.NewAI
                     {
                         for (int j = 0; j < 4; j++)
                         {
-                            if (field[i, j] != 1)
+                            if (field[i, j] != (int)Player.White)
                             {
                                 return false;
                             }
@@ -223,7 +223,7 @@ namespace Halma.NewAI
                     {
                         for (int j = 5; j < 8; j++)
                         {
-                            if (field[i,j] != 2)
+                            if (field[i,j] != (int)Player.Black)
                             {
                                 result = false;
                             }
@@ -236,7 +236,7 @@ namespace Halma.NewAI
                     {
                         for (int j = 4; j < 8; j++)
                         {
-                            if (field[i, j] != 2)
+                            if (field[i, j] != (int)Player.Black)
                             {
                                 result = false;
                             }
@@ -268,9 +268,9 @@ namespace Halma.NewAI
                     foreach (Point possmove in GetPossibleMoveList(counter, fieldclone))
                     {
                         clone[counter.X, counter.Y] = 0;
-                        clone[possmove.X, possmove.Y] = 2;
+                        clone[possmove.X, possmove.Y] = (int)Player.Black;
                         int w = weight4Black[possmove.X, possmove.Y] - weight4Black[counter.X, counter.Y] + GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue);
-                        clone[counter.X, counter.Y] = 2;
+                        clone[counter.X, counter.Y] = (int)Player.Black;
                         clone[possmove.X, possmove.Y] = 0;
                         scoredmoves.Add(new MoveInfo(counter, possmove, w));
                     }
@@ -286,9 +286,9 @@ namespace Halma.NewAI
                         foreach (Point possmove in GetPossibleMoveList(item, fieldclone))
                         {
                             clone[item.X, item.Y] = 0;
-                            clone[possmove.X, possmove.Y] = 2;
+                            clone[possmove.X, possmove.Y] = (int)Player.Black;
                             int w = weight4Black[possmove.X, possmove.Y] - weight4Black[item.X, item.Y] + GetBestMoveRecursive(clone, false, maxdepth - 1, int.MinValue, int.MaxValue);
-                            clone[item.X, item.Y] = 2;
+                            clone[item.X, item.Y] = (int)Player.Black;
                             clone[possmove.X, possmove.Y] = 0;
                             // List<T> does not support concurrent Add, so adds from the tasks are
                             // serialized under this lock.
@@ -348,7 +348,7 @@ namespace Halma.NewAI
                     foreach (Point possmove in GetPossibleMoveList(counter, field))
                     {
                         clone[counter.X, counter.Y] = 0;
-                        clone[possmove.X, possmove.Y] = 2;
+                        clone[possmove.X, possmove.Y] = (int)Player.Black;
                         int value = weight4Black[possmove.X, possmove.Y] - weight4Black[counter.X, counter.Y];
                         // Checks whether this move fills white's starting camp with black pieces;
                         // such a move gets a 75000 bonus.
@@ -357,7 +357,7 @@ namespace Halma.NewAI
                             value += 75000;
                         }
                         int score_current_move = value + GetBestMoveRecursive(clone, false, depth - 1, alpha, beta);
-                        clone[counter.X, counter.Y] = 2;
+                        clone[counter.X, counter.Y] = (int)Player.Black;
                         clone[possmove.X, possmove.Y] = 0;
                         if (score_current_move > best_move)
                         {
@@ -385,12 +385,12 @@ namespace Halma.NewAI
                     foreach (Point possmove in GetPossibleMoveList(counter, field))
                     {
                         clone[counter.X, counter.Y] = 0;
-                        clone[possmove.X, possmove.Y] = 1;
+                        clone[possmove.X, possmove.Y] = (int)Player.White;
                         // Negated so that white advancing lowers the score the minimizer is
                         // choosing.
                         int value = -(weight4White[possmove.X, possmove.Y] - weight4White[counter.X, counter.Y]);
                         int score_current_move = value + GetBestMoveRecursive(clone, true, depth - 1, alpha, beta);
-                        clone[counter.X, counter.Y] = 1;
+                        clone[counter.X, counter.Y] = (int)Player.White;
                         clone[possmove.X, possmove.Y] = 0;
                         if (score_current_move < best_move)
                         {
@@ -414,11 +414,11 @@ namespace Halma.NewAI
         {
 
             List<Point> pointsList = new List<Point>();
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < fieldSize; i++)
             {
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < fieldSize; j++)
                 {
-                    if (field[i, j] == 1)
+                    if (field[i, j] == (int)Player.White)
                     {
                         pointsList.Add(new Point(i, j));
                     }
@@ -442,11 +442,11 @@ namespace Halma.NewAI
         {
 
             List<Point> pointsList = new List<Point>();
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < fieldSize; i++)
             {
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < fieldSize; j++)
                 {
-                    if (field[i, j] == 2)
+                    if (field[i, j] == (int)Player.Black)
                     {
                         pointsList.Add(new Point(i, j));
                     }
@@ -480,7 +480,7 @@ namespace Halma.NewAI
             Point posRight = new Point(countPos.X, countPos.Y + 1);
 
             // Bounds are checked before IsOccupied, which indexes the array without checking.
-            if (posRight.Y < 8 && !IsOccupied(posRight, field))
+            if (posRight.Y < fieldSize && !IsOccupied(posRight, field))
             {
                 posibCoursesList.Add(posRight);
             }
@@ -492,7 +492,7 @@ namespace Halma.NewAI
             }
 
             Point posUp = new Point(countPos.X + 1, countPos.Y);
-            if (posUp.X < 8 && !IsOccupied(posUp, field))
+            if (posUp.X < fieldSize && !IsOccupied(posUp, field))
             {
                 posibCoursesList.Add(posUp);
             }

@@ -35,9 +35,9 @@ namespace Halma.screens.FormDifficultyNewPvE
 
             // Clamps a difficulty that may have been loaded above the range the up and down
             // buttons allow (1 to 3); nothing here raises it back to 1 if it is lower.
-            if (ContentData.difficulty > 3)
+            if (ContentData.difficulty > maxdiff)
             {
-                ContentData.difficulty = 3;
+                ContentData.difficulty = maxdiff;
             }
 
             // This file holds a single boolean, the move-hint setting, as written by Cb_Click;
@@ -207,9 +207,9 @@ namespace Halma.screens.FormDifficultyNewPvE
             // Difficulty stays within 1 to 3: each click moves it by one, then clamps it back into
             // range before it is shown and saved.
             ContentData.difficulty++;
-            if (ContentData.difficulty > 3)
+            if (ContentData.difficulty > maxdiff)
             {
-                ContentData.difficulty = 3;
+                ContentData.difficulty = maxdiff;
             }
             Text_Block.Text = ContentData.difficulty.ToString();
 
