@@ -89,15 +89,15 @@ namespace Halma
             int backbufferW = Commons.GraphicsDeviceManager.GraphicsDevice.PresentationParameters.BackBufferWidth;
 
             // The loader is a square a quarter of the shorter side. For example, 1080x1920 gives
-            // 270 px at (405, 825). Integer division happens before the float assignment.
+            // 270 px at (405, 825).
             int loaderw = (backbufferW / 4);
 
             if (backbufferW > backbufferH) { loaderw = backbufferH / 4; }
 
-            float loadaniscrncenterx = backbufferW / 2 - loaderw / 2;
-            float loadaniscrncentery = backbufferH / 2 - loaderw / 2;
+            int loadaniscrncenterx = backbufferW / 2 - loaderw / 2;
+            int loadaniscrncentery = backbufferH / 2 - loaderw / 2;
 
-            loadAnimation = new LoadObject((int)loadaniscrncenterx, (int)loadaniscrncentery, ContentData.LoadingData_Tex, loaderw, loaderw) { fps = 30 };
+            loadAnimation = new LoadObject(loadaniscrncenterx, loadaniscrncentery, ContentData.LoadingData_Tex, loaderw, loaderw) { fps = 30 };
 
             ContentData.font1 = Content.Load<SpriteFont>("fonts\\font1");
             ContentData.font2 = Content.Load<SpriteFont>("fonts\\font2");

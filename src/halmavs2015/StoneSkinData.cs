@@ -181,10 +181,6 @@ namespace halmavs2015
             ContentData.boardframe = boardframe;
             ContentData.kl = kl;
             ContentData.kl2 = kl2;
-
-            // Reads Commons.lang and discards the result, so the member is evaluated on every
-            // theme switch.
-            _ = Commons.lang;
         }
 
         /// <summary>

@@ -157,7 +157,6 @@ namespace Halma.NewAI
         /// </summary>
         private bool dontRandomizeMove()
         {
-            List<Point> bposes = GetBlackPoses(field);
             int count = 0;
             if (is9X9)
             {
@@ -207,8 +206,6 @@ namespace Halma.NewAI
         /// </summary>
         private MoveInfo GetUnblockMove(int[,] fieldclone)
         {
-            List<Point> wposes = GetWhitePoses(fieldclone);
-
             Point counter = new Point(-1);
 
             for (int i = 0; i < 3; i++)

@@ -184,7 +184,6 @@ namespace Halma.NewAI
             bool result = true;
             if (white)
             {
-                GetBlackPoses(field);
                 if (is9X9)
                 {
                     for (int i = 5; i < 8; i++)
@@ -216,7 +215,6 @@ namespace Halma.NewAI
             //black
 
             {
-                GetWhitePoses(field);
                 if (is9X9)
                 {
                     for (int i = 0; i < 3; i++)

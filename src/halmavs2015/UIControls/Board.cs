@@ -366,7 +366,7 @@ namespace halmavs2015.UIControls
                     {
                         Rectangle r;
                         r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
-                        DrawableCounter c = (DrawableCounter)dcl[i];
+                        DrawableCounter c = dcl[i];
                         if (c.pos.Intersects(r))
                         {
                             SelectedCounter = dcl[i].PosOnBoard;
@@ -398,7 +398,7 @@ namespace halmavs2015.UIControls
                     {
                         if (dcl[i].IsWhite == true)
                         {
-                            DrawableCounter c = (DrawableCounter)dcl[i];
+                            DrawableCounter c = dcl[i];
                             if (c.pos.Intersects(r))
                             {
                                 SelectedCounter = dcl[i].PosOnBoard;
@@ -420,7 +420,7 @@ namespace halmavs2015.UIControls
                     r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
                     for (int i = 0; i < sql.Count; i++)
                     {
-                        sq c = (sq)sql[i];
+                        sq c = sql[i];
                         if (c.pos.Intersects(r))
                         {
                             // Squares store 0-based positions, while possibleCourses holds 1-based
@@ -479,7 +479,7 @@ namespace halmavs2015.UIControls
                     {
                         Rectangle r;
                         r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
-                        DrawableCounter c = (DrawableCounter)dcl[i];
+                        DrawableCounter c = dcl[i];
                         if (c.pos.Intersects(r))
                         {
                             SelectedCounter = dcl[i].PosOnBoard;
@@ -507,7 +507,7 @@ namespace halmavs2015.UIControls
                     {
                         if (dcl[i].IsWhite == false)
                         {
-                            DrawableCounter c = (DrawableCounter)dcl[i];
+                            DrawableCounter c = dcl[i];
                             if (c.pos.Intersects(r))
                             {
                                 SelectedCounter = dcl[i].PosOnBoard;
@@ -529,7 +529,7 @@ namespace halmavs2015.UIControls
                     r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
                     for (int i = 0; i < sql.Count; i++)
                     {
-                        sq c = (sq)sql[i];
+                        sq c = sql[i];
                         if (c.pos.Intersects(r))
                         {
                             if (ai.possibleCourses.Contains(sql[i].PosOnBoard + new Vector2(1, 1)))
@@ -677,7 +677,7 @@ namespace halmavs2015.UIControls
                     {
                         Rectangle r;
                         r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
-                        DrawableCounter c = (DrawableCounter)dcl[i];
+                        DrawableCounter c = dcl[i];
                         if (c.pos.Intersects(r))
                         {
                             SelectedCounter = dcl[i].PosOnBoard;
@@ -705,7 +705,7 @@ namespace halmavs2015.UIControls
                     {
                         if (dcl[i].IsWhite == true)
                         {
-                            DrawableCounter c = (DrawableCounter)dcl[i];
+                            DrawableCounter c = dcl[i];
                             if (c.pos.Intersects(r))
                             {
                                 SelectedCounter = dcl[i].PosOnBoard;
@@ -727,7 +727,7 @@ namespace halmavs2015.UIControls
                     r = new Rectangle(InputManager.MousePosition.X, InputManager.MousePosition.Y, 1, 1);
                     for (int i = 0; i < sql.Count; i++)
                     {
-                        sq c = (sq)sql[i];
+                        sq c = sql[i];
                         if (c.pos.Intersects(r))
                         {
                             if (ai.possibleCourses.Contains(sql[i].PosOnBoard + new Vector2(1, 1)))
@@ -768,7 +768,7 @@ namespace halmavs2015.UIControls
             for (int i = 0; i < dcl.Count; i++)
             {
                 Rectangle r = new Rectangle(current_mouse.X, current_mouse.Y, 1, 1);
-                DrawableCounter c = (DrawableCounter)dcl[i];
+                DrawableCounter c = dcl[i];
                 if (c.pos.Intersects(r))
                 {
                     return true;

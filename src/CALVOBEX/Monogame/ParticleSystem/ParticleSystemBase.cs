@@ -110,8 +110,8 @@ namespace CALVOBEX.Monogame.ParticleSystem
             this.howManyEffects = howManyEffects;
             this.texture = texture;
             // Integer division, so a texture 33 wide gets an origin of 16.
-            this.origin.X = (float)(texture.Width / 2);
-            this.origin.Y = (float)(texture.Height / 2);
+            this.origin.X = texture.Width / 2;
+            this.origin.Y = texture.Height / 2;
             // Stays off until AddParticles. Update turns it off again when everything has died.
             Enabled = false;
             Visible = false;
@@ -206,7 +206,7 @@ namespace CALVOBEX.Monogame.ParticleSystem
         protected virtual Vector2 PickDirection()
         {
             // SparkleAngle is in radians here. -1 selects a random angle.
-            float angle = SparkleAngle != -1 ? (float)(SparkleAngle) : (float)(Random.NextDouble()) * 360;
+            float angle = SparkleAngle != -1 ? SparkleAngle : (float)(Random.NextDouble()) * 360;
             Vector2 direction = new Vector2((float)(Math.Cos(angle)), (float)(Math.Sin(angle)));
             return direction;
         }

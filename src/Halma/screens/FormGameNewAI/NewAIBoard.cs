@@ -147,7 +147,7 @@ namespace Halma.screens.FormGameNewAI
             {
                 BinaryReader reader = new BinaryReader(data);
                 data.Position = 0;
-                ContentData.difficulty = +reader.ReadInt32();
+                ContentData.difficulty = reader.ReadInt32();
                 is9X9 = reader.ReadBoolean();
                 int[,] sd = new int[8, 8];
                 
@@ -155,7 +155,7 @@ namespace Halma.screens.FormGameNewAI
                 {
                     for (int y = 0; y < 8; y++)
                     {
-                        sd[x, y] = +reader.ReadInt32();
+                        sd[x, y] = reader.ReadInt32();
                     }
                 }
                 // The AI is made anew for the loaded size, so it plays and judges by its camps.
@@ -416,9 +416,9 @@ namespace Halma.screens.FormGameNewAI
                                 pathforanimate.find(ai.GetPossibleMoveList(SelectedCounter),
                                                     ai.GetAllCounters(),
                                                     SelectedCounter,
-                                                    new Vector2(sql[i].PosOnBoard.X, sql[i].PosOnBoard.Y));
+                                                    sql[i].PosOnBoard);
                                 fromcounter = SelectedCounter;
-                                tocounter = new Vector2(sql[i].PosOnBoard.X, sql[i].PosOnBoard.Y);
+                                tocounter = sql[i].PosOnBoard;
                                 // Hands the turn to black, so the computer replies once this
                                 // animation ends.
                                 whomove = WhoMove.Black;
@@ -489,13 +489,13 @@ namespace Halma.screens.FormGameNewAI
                         }
                     }
 
-                    if (c.PosOnBoard == new Vector2(SelectedCounter.X, SelectedCounter.Y))
+                    if (c.PosOnBoard == SelectedCounter)
                     {
                         sb.Draw(ContentData.redhightlight, c.pos, Color.White);
                     }
                     if (HighlightNext == true)
                     {
-                        if (c.PosOnBoard == new Vector2(tocounter.X, tocounter.Y))
+                        if (c.PosOnBoard == tocounter)
                         {
                             sb.Draw(ContentData.redhightlight, c.pos, Color.White);
                         }
